@@ -1,0 +1,10 @@
+namespace CheckListBuilder.Classi
+{
+    public class UtentiGruppiClass
+    {
+        public int ID { get; set; }
+        public string FKeyUtente { get; set; }
+        public int FKeyGruppo { get; set; }
+
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using Newtonsoft.Json;
+
+namespace CheckListBuilder.Classi.db
+{
+   public class CheckListWebRequest
+    {
+
+        public CheckListWebRequest()
+        {
+
+        }
+
+        public List<CheckList> getCheckList()
+        {
+            List<CheckList> Lista = new List<CheckList>();
+
+            HttpClient client = new HttpClient();
+            client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
+
+            try
+            {
+                HttpResponseMessage response = client.GetAsync("https://checklist-server.example:44337/api/CheckLists/Get").Result;
+
+
+
+                if (response.IsSuccessStatusCode)
+                {
+
+                    var content = response.Content.ReadAsStringAsync().Result;
+                    Lista = JsonConvert.DeserializeObject<CheckList[]>(content).ToList();
+
+
+
+                }
+            }
+            catch (Exception)
+            { }
+           
+
+            return Lista;
+        }
+    }
+}
