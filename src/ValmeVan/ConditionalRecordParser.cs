@@ -5,7 +5,7 @@ using System;
 using System.Data;
 using System.Collections.Generic;
 using ValmeVan;
-using static CheckListBuilder.ItemClass;
+using CheckListBuilder.ItemClass;
 using Android.Views;
 using ZXing.Rendering;
 using Button = Android.Widget.Button;

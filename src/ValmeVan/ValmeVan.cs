@@ -15,8 +15,24 @@ namespace ValmeVan
         public string TipoCheckListCondizionato { get; set; }
         public string IdRigaCheckListCondizionata { get; set; }
         public List<string> El_IdRigheCheckListCondizionate { get; set; }
+        public List<ConditionalRecordClassDefinition> Condizioni { get; set; }
+        public Azioni Azione { get; set; }
         
 
+    }
+
+    [Serializable]
+    public class ConditionalRecordClassDefinition
+    {
+        public TipoDati TipoDiDato { get; set; }
+        public object ValoreAssoluto1 { get; set; }
+        public object ValoreAssoluto2 { get; set; }
+        public string NomeComponente1 { get; set; }
+        public string NomeComponente2 { get; set; }
+        public Proprietà P1 { get; set; }
+        public Proprietà P2 { get; set; }
+        public OperatoriConfronto OperatoreDiConfronto { get; set; }
+        public OperatoriLogici OperatoreLogico { get; set; }
     }
    public enum Azioni
     {

@@ -29,6 +29,9 @@ namespace CheckListBuilder.Classi
         static public string root = "";
         static public string Psw = "";
 
+        // The checklist server that CheckListWebRequest calls (its path is /api/CheckLists/Get).
+        static public string IndirizzoServer = "https://checklist-server.example:44337";
+
         static public string IDCheckList = "";
 
         static public string VersioneApp = "";
@@ -605,7 +608,7 @@ namespace CheckListBuilder.Classi
                     FormBase.Stato = values.Stato;
                     FormBase.Note = values.Note;
                     FormBase.ValoreCombo = values.ValoreCombo;
-                    FormBase.Stato = values.Stato;
+                    FormBase.Livello = values.Livello;
                 }
 
                 RecordDettaglioClass nuovoForm = new RecordDettaglioClass();

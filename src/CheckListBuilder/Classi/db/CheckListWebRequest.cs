@@ -24,7 +24,7 @@ namespace CheckListBuilder.Classi.db
 
             try
             {
-                HttpResponseMessage response = client.GetAsync("https://checklist-server.example:44337/api/CheckLists/Get").Result;
+                HttpResponseMessage response = client.GetAsync(GlobalClass.IndirizzoServer + "/api/CheckLists/Get").Result;
 
 
 
