@@ -5,7 +5,6 @@ using Android.App;
 using Android.OS;
 using Android.Widget;
 using CheckListBuilder.Classi;
-using CheckListBuilder.ItemClass;
 using Newtonsoft.Json;
 
 namespace CheckListBuilder
@@ -15,25 +14,12 @@ namespace CheckListBuilder
     /// saved), makes the template named by the Intent's PercorsoCompletoFile a new checklist, draws
     /// it into rlHost and saves it as JSON in MyDocuments.
     /// </summary>
-    public class MainActivity : Activity
+    public class MainActivity : CheckListActivity
     {
-        public CheckListDataset cklDataset = null;
-        private LinearLayout rlHost;
-
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            LinearLayout principale = new LinearLayout(this);
-            principale.Orientation = Orientation.Vertical;
-            rlHost = new LinearLayout(this);
-            rlHost.Id = Resource.Id.rlHost;
-            rlHost.Orientation = Orientation.Vertical;
-            Button btnSalva = new Button(this);
-            btnSalva.Text = "Salva";
-            btnSalva.Click += BtnSalva_Click;
-            principale.AddView(rlHost);
-            principale.AddView(btnSalva);
-            SetContentView(principale);
+            CreaSchermata(Resource.Id.rlHost, "Salva", BtnSalva_Click);
 
             ImpostazioniClass.Impostazioni imp = new ImpostazioniClass().GetImpostazioni();
             GlobalClass.NomeUtente = imp.Nome;
@@ -55,7 +41,6 @@ namespace CheckListBuilder
             {
                 CaricaModello(Intent.GetStringExtra("PercorsoCompletoFile"));
             }
-            SubFormLayoutClass.AggiornaSubFormAperti(rlHost);
         }
 
         private void CaricaModello(string percorso)
@@ -65,7 +50,7 @@ namespace CheckListBuilder
                 CheckListDataset modello = JsonConvert.DeserializeObject<CheckListDataset>(File.ReadAllText(percorso));
                 GlobalClass.InizializzaNuovaCheckListDaModello(modello);
                 cklDataset = modello;
-                GlobalClass.DisegnaInterfaccia(cklDataset, rlHost, this);
+                GlobalClass.DisegnaInterfaccia(cklDataset, rlContenuto, this);
             }
             catch (Exception err)
             {

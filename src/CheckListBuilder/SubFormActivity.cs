@@ -1,9 +1,6 @@
-using System;
 using Android.App;
 using Android.OS;
-using Android.Widget;
 using CheckListBuilder.Classi;
-using CheckListBuilder.ItemClass;
 
 namespace CheckListBuilder
 {
@@ -12,37 +9,17 @@ namespace CheckListBuilder
     /// for a subform opened from a subform. Confirm and back read its views into its records and
     /// close it.
     /// </summary>
-    public class SubFormActivity : Activity
+    public class SubFormActivity : CheckListActivity
     {
         // The Intent's extra that is "2" for a subform opened from a subform.
         public const string LivelloSubForm = "LivelloSubForm";
 
-        public CheckListDataset cklDataset = null;
-        private LinearLayout rlHostSubForm;
-
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
-            LinearLayout principale = new LinearLayout(this);
-            principale.Orientation = Orientation.Vertical;
-            rlHostSubForm = new LinearLayout(this);
-            rlHostSubForm.Id = Resource.Id.rlHostSubForm;
-            rlHostSubForm.Orientation = Orientation.Vertical;
-            Button btnConferma = new Button(this);
-            btnConferma.Text = "Conferma";
-            btnConferma.Click += (sender, e) => Conferma();
-            principale.AddView(rlHostSubForm);
-            principale.AddView(btnConferma);
-            SetContentView(principale);
-
+            CreaSchermata(Resource.Id.rlHostSubForm, "Conferma", (sender, e) => Conferma());
             cklDataset = Intent.GetStringExtra(LivelloSubForm) == "2" ? GlobalClass.cklDatasetSubForm2 : GlobalClass.cklDatasetSubForm;
-            GlobalClass.DisegnaInterfaccia(cklDataset, rlHostSubForm, this);
-        }
-
-        protected override void OnResume()
-        {
-            base.OnResume();
-            SubFormLayoutClass.AggiornaSubFormAperti(rlHostSubForm);
+            GlobalClass.DisegnaInterfaccia(cklDataset, rlContenuto, this);
         }
 
         public override void OnBackPressed()

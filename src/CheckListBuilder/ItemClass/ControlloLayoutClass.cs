@@ -155,15 +155,8 @@ namespace CheckListBuilder.ItemClass
         // The dataset drawn in the row's container, from the activity that hosts it.
         protected CheckListDataset DatasetContenitore()
         {
-            if (Context is SubFormActivity)
-            {
-                return ((SubFormActivity)Context).cklDataset;
-            }
-            if (Context is MainActivity)
-            {
-                return ((MainActivity)Context).cklDataset;
-            }
-            return null;
+            CheckListActivity schermata = Context as CheckListActivity;
+            return schermata != null ? schermata.cklDataset : null;
         }
 
         protected void CreaCampoTesto(InputTypes tipo)
