@@ -131,7 +131,7 @@ namespace CheckListBuilder.Tests
         }
 
         [Fact]
-        public void ICampiDiTestoTengonoSoloCiòCheIlLoroTipoAmmette()
+        public void ICampiDiTestoTengonoSoloQuantoIlLoroTipoAmmette()
         {
             NumLayoutClass km = Riga<NumLayoutClass>("numKm");
             Scrivi(km, "dodici");
