@@ -193,7 +193,7 @@ namespace CheckListBuilder.ItemClass
             return gruppo;
         }
 
-        // A choice of the user: it runs scelta, which sets the row's values, then raises the change.
+        // A choice of the user: it runs azione, which sets the row's values, then raises the change.
         protected T AggiungiScelta<T>(ViewGroup gruppo, T scelta, string testo, Action azione) where T : CompoundButton
         {
             scelta.Text = testo;
