@@ -27,7 +27,7 @@ namespace ValmeVan {
 		/// This method evaluates the rules of ds against the live views under container and returns
 		/// whether they hold. Each operand is either a fixed value or a property of the view tagged
 		/// with the rule's component name. The per-rule results are joined as text with AND/OR and
-		/// resolved. An empty rule list gives an empty expression that reaches Compute.
+		/// resolved. An empty rule list gives false.
 		/// </summary>
 		public bool ParseCondition(ConditionalRecordDataset ds, View container) {
 			// 0) Create two lists to save the conditions and the logical operators
@@ -57,11 +57,10 @@ namespace ValmeVan {
 				} else {
 					string Nomecomponente = c.NomeComponente1;
 					View el = container.FindViewWithTag(Nomecomponente);
-					// A referenced control that is not visible makes the whole rule set false at
-					// once, whatever the other rules or the AND/OR operators would give.
-					// FindViewWithTag returns null when no view has the tag, and el is then
-					// dereferenced without a check.
-					if(el.Visibility != ViewStates.Visible) { return false; }
+					// A referenced control that is not visible, or that no view is tagged with,
+					// makes the whole rule set false at once, whatever the other rules or the
+					// AND/OR operators would give.
+					if(el == null || el.Visibility != ViewStates.Visible) { return false; }
 					// These type checks are independent ifs, not else-ifs. If one view matched two
 					// of these types, the later match would overwrite the value. A property that a
 					// control type does not list leaves the value null, which is then replaced by
@@ -257,7 +256,7 @@ namespace ValmeVan {
 					// the same early false return for an invisible control.
 					string Nomecomponente = c.NomeComponente2;
 					View el = container.FindViewWithTag(Nomecomponente);
-					if(el.Visibility != ViewStates.Visible) { return false; }
+					if(el == null || el.Visibility != ViewStates.Visible) { return false; }
 					if(el is MultiSelectLayoutClass) {
 						MultiSelectLayoutClass multiselect = el as MultiSelectLayoutClass;
 
@@ -434,7 +433,8 @@ namespace ValmeVan {
 				}
 
 				// The logical operator is recorded before the comparison, so operatoriLogici has
-				// one entry per rule even when the switch below appends no result.
+				// one entry per rule, and a rule whose pair the switch below has no case for
+				// appends false.
 				OperatoriLogici opl = c.OperatoreLogico;
 				operatoriLogici.Add(opl);
 
@@ -1011,6 +1011,7 @@ namespace ValmeVan {
 						}
 						break;
 				}
+				if(condizioni.Count < operatoriLogici.Count) { condizioni.Add("false"); }
 			}
 
 			// costruisce la langstring dal risultato della condizione
@@ -1048,8 +1049,8 @@ namespace ValmeVan {
 			condizioneFinale = condizioneFinale.TrimEnd(' ', 'A', 'N', 'D', 'O', 'R', ' ');
 
 			// A single rule, or a chain that trims down to one term, is answered here without
-			// building a DataTable expression.
-			if(condizioneFinale == "false") { return false; }
+			// building a DataTable expression. No rule at all gives false.
+			if(condizioneFinale == "false" || condizioneFinale == "") { return false; }
 			if(condizioneFinale == "true") { return true; }
 
 			// risolve la condizione finale
@@ -1095,12 +1096,11 @@ namespace ValmeVan {
 					ValAss1Full = c.ValoreAssoluto1;
 				} else {
 					string Nomecomponente = c.NomeComponente1;
-					// List.Find returns null when no record has that name, and el is dereferenced
-					// without a check. With duplicate names, only the first match is used.
+					// With duplicate names, only the first match is used.
 					CheckListBuilder.Classi.RecordDettaglioClass el = ckl.CheckListDetails.Find(r => r.NomeControllo == Nomecomponente);
-					// A hidden referenced record makes the whole result false, the same way an
-					// invisible view does on screen.
-					if(!el.Visibilità) { return false; }
+					// A hidden referenced record, or a name that no record has, makes the whole
+					// result false, the same way an invisible view does on screen.
+					if(el == null || !el.Visibilità) { return false; }
 					// The control kind is matched by exact, case-sensitive string. An unlisted
 					// TipoControllo leaves the value null, so it falls back to the type default.
 					if(el.TipoControllo == "MULTI_SELECT") {
@@ -1292,7 +1292,7 @@ namespace ValmeVan {
 					// This is the second operand lookup by NomeComponente2, with the same rules
 					// for a missing name, a duplicate name and visibility as the first.
 					CheckListBuilder.Classi.RecordDettaglioClass el = ckl.CheckListDetails.Find(r => r.NomeControllo == Nomecomponente);
-					if(!el.Visibilità) { return false; }
+					if(el == null || !el.Visibilità) { return false; }
 					if(el.TipoControllo == "MULTI_SELECT") {
 						CheckListBuilder.Classi.RecordDettaglioClass multiselect = el;
 
@@ -1468,8 +1468,8 @@ namespace ValmeVan {
 					}
 				}
 
-				// This keeps one operator per rule, even when no comparison result is appended
-				// below.
+				// This keeps one operator per rule; a rule with no comparison case below appends
+				// false.
 				OperatoriLogici opl = c.OperatoreLogico;
 				operatoriLogici.Add(opl);
 
@@ -2024,6 +2024,7 @@ namespace ValmeVan {
 						}
 						break;
 				}
+				if(condizioni.Count < operatoriLogici.Count) { condizioni.Add("false"); }
 			}
 
 			// costruisce la langstring dal risultato della condizione
@@ -2053,7 +2054,7 @@ namespace ValmeVan {
 			// so the trim stops there.
 			condizioneFinale = condizioneFinale.TrimEnd(' ', 'A', 'N', 'D', 'O', 'R', ' ');
 
-			if(condizioneFinale == "false") { return false; }
+			if(condizioneFinale == "false" || condizioneFinale == "") { return false; }
 			if(condizioneFinale == "true") { return true; }
 
 			// risolve la condizione finale

@@ -89,11 +89,18 @@ namespace CheckListBuilder.Tests
         }
 
         [Fact]
-        public void UnaRigaNascostaNellaRegolaLaRendeFalsa()
+        public void UnaRigaNascostaOAssenteNellaRegolaLaRendeFalsa()
         {
             ConditionalRecordClassDefinition vera = Condizione(TipoDati.STRINGA, OperatoriConfronto.UGUALE, "x", OperatoriLogici.OR_ELSE);
             ConditionalRecordClassDefinition nascosta = Condizione(TipoDati.STRINGA, OperatoriConfronto.UGUALE, "1", OperatoriLogici.NULL, "h");
             Assert.False(Mostrata("x", vera, nascosta));
+            Assert.False(Mostrata("x", vera, Condizione(TipoDati.STRINGA, OperatoriConfronto.UGUALE, "1", OperatoriLogici.NULL, "manca")));
+        }
+
+        [Fact]
+        public void UnConfrontoSenzaCasoPerIlSuoTipoNonVale()
+        {
+            Assert.False(Mostrata("x", Condizione(TipoDati.STRINGA, OperatoriConfronto.MAGGIORE, "a")));
         }
 
         [Fact]

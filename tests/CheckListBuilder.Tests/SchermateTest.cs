@@ -27,6 +27,13 @@ namespace CheckListBuilder.Tests
 
             Avvia(Path.Combine(Documenti, "manca.json"));
             Assert.Contains("Toast: Lettura modello ...", Uscita);
+
+            // A rule naming a row that the screen doesn't have hides the row it rules.
+            string senzaRiga = Path.Combine(Documenti, "senzaRiga.json");
+            File.WriteAllText(senzaRiga, File.ReadAllText(Modello).Replace("\"NomeComponente1\": \"snDanni\"", "\"NomeComponente1\": \"snManca\""));
+            Avvia(senzaRiga);
+            Assert.DoesNotContain("Toast: Disegno Interfaccia", Uscita);
+            Assert.Equal(ViewStates.Gone, Riga<TextLayoutClass>("txtDanni").Visibility);
         }
 
         [Fact]
@@ -50,6 +57,7 @@ namespace CheckListBuilder.Tests
             Assert.Equal("MR01", GlobalClass.IDUtente);
             Assert.Equal("MR01", main.cklDataset.FKeyDipendente);
             Assert.Equal("Mario|Rossi|MR01|/|segreta", File.ReadAllText(Path.Combine(Documenti, "Impostazioni.txt")).Trim());
+            Assert.Equal(UnixFileMode.UserRead | UnixFileMode.UserWrite, File.GetUnixFileMode(Path.Combine(Documenti, "Impostazioni.txt")));
         }
 
         [Fact]

@@ -12,7 +12,7 @@ namespace CheckListBuilder.Tests
     public class ServerTest
     {
         [Fact]
-        public void LElencoArrivaDalServerEVuotoSenzaServer()
+        public void LElencoArrivaDalServerENullSenzaServer()
         {
             TcpListener libera = new TcpListener(IPAddress.Loopback, 0);
             libera.Start();
@@ -29,7 +29,7 @@ namespace CheckListBuilder.Tests
             CheckList prima = lista[0];
 
             Assert.Equal(("13122026090000", "Ispezione del furgone", 1, new DateTime(2026, 12, 13, 9, 0, 0), true), (prima.IdDocumento, prima.DescrizioneCheckList, prima.Numero, prima.Data, prima.MacchinaFunzionante));
-            Assert.Empty(new CheckListWebRequest().getCheckList());
+            Assert.Null(new CheckListWebRequest().getCheckList());
         }
     }
 }

@@ -2622,10 +2622,8 @@ namespace CheckListBuilder.Classi
                                 item.Note = valAssociato.ToString();
                                 break;
                             case "YES_NO_LEVEL":
-                                // Unboxing needs an int, so a YES_NO_LEVEL target works only when
-                                // the master is also YES_NO_LEVEL. A string value throws
-                                // InvalidCastException.
-                                item.Livello = (int)valAssociato;
+                                // A text that is not a whole number leaves the level as it was.
+                                item.Livello = int.TryParse(valAssociato.ToString(), out int livello) ? livello : item.Livello;
                                 break;
                             case "COMBO":
                                 item.ValoreCombo = valAssociato.ToString();

@@ -40,7 +40,7 @@ namespace CheckListBuilder.Classi
                 {
                     string[] campi;
                     char separatore = '|';
-                    campi = s.Split(separatore);
+                    campi = s.Split(separatore, 5);
 
                     if(campi.Length==5)
                     {
@@ -104,6 +104,8 @@ namespace CheckListBuilder.Classi
                                 contenuto = nome + "|" + cognome + "|" + idutente + "|" + root + "|" + Psw;
 
                                 StreamWriter fileCSV = new StreamWriter(filePath);
+                                // la password resta leggibile solo dall'utente
+                                File.SetUnixFileMode(filePath, UnixFileMode.UserRead | UnixFileMode.UserWrite);
                                 fileCSV.WriteLine(contenuto);
                                 fileCSV.Close();
 

@@ -17,14 +17,14 @@ namespace CheckListBuilder.Classi.db
 
         public List<CheckList> getCheckList()
         {
-            List<CheckList> Lista = new List<CheckList>();
+            List<CheckList> Lista = null;
 
-            HttpClient client = new HttpClient();
+            using HttpClient client = new HttpClient();
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
             try
             {
-                HttpResponseMessage response = client.GetAsync(GlobalClass.IndirizzoServer + "/api/CheckLists/Get").Result;
+                using HttpResponseMessage response = client.GetAsync(GlobalClass.IndirizzoServer + "/api/CheckLists/Get").Result;
 
 
 
@@ -40,6 +40,7 @@ namespace CheckListBuilder.Classi.db
             }
             catch (Exception)
             { }
+            // null: the server did not answer, answered with an error or sent a list that can't be read
            
 
             return Lista;
