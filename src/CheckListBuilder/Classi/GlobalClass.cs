@@ -676,7 +676,7 @@ namespace CheckListBuilder.Classi
                             if (RiportaValoriPadre == true) miovariabile.ValoreCombo = nuovoForm.ValoreCombo != null ? nuovoForm.ValoreCombo : ""; else miovariabile.ValoreCombo = "";
                             // The level is clamped at zero: a source level of -1 gives 0, and 3
                             // stays 3. Without RiportaValoriPadre it is always 0.
-                            if (RiportaValoriPadre == true) miovariabile.Livello = (miovariabile.Livello = nuovoForm.Livello <= 0 ? 0 : nuovoForm.Livello); else miovariabile.Livello = 0;// Primo
+                            if (RiportaValoriPadre == true) miovariabile.Livello = nuovoForm.Livello <= 0 ? 0 : nuovoForm.Livello; else miovariabile.Livello = 0;// Primo
                             miovariabile.DescrizioneGrande = nuovoForm.DescrizioneGrande;
                             miovariabile.DescrizionePiccola = nuovoForm.DescrizionePiccola;
                             miovariabile.FKeyMacroCategoria = nuovoForm.FKeyMacroCategoria;
@@ -741,7 +741,7 @@ namespace CheckListBuilder.Classi
                                 if (RiportaValoriPadre == true) nuovoForm2.ValoreCombo = row.ValoreCombo != null ? row.ValoreCombo : ""; else nuovoForm2.ValoreCombo = "";
                                 // The same zero clamp applies as for the outer row: negative
                                 // levels become 0.
-                                if (RiportaValoriPadre == true) nuovoForm2.Livello = (nuovoForm2.Livello = row.Livello <= 0 ? 0 : row.Livello); else nuovoForm2.Livello = 0;// Primo
+                                if (RiportaValoriPadre == true) nuovoForm2.Livello = row.Livello <= 0 ? 0 : row.Livello; else nuovoForm2.Livello = 0;// Primo
                                 nuovoForm2.Foto = "";
                                 nuovoForm2.FKeyMacroCategoria = row.FKeyMacroCategoria != null ? row.FKeyMacroCategoria : "";
                                 // Inner rows keep their own Sequenza, because their order is local
@@ -805,7 +805,7 @@ namespace CheckListBuilder.Classi
                             miovariabile.TipoControllo = nuovoForm.TipoControllo;
                             if (RiportaValoriPadre == true) miovariabile.Stato = nuovoForm.Stato; else miovariabile.Stato = "NON CONTROLLATO";
                             if (RiportaValoriPadre == true) miovariabile.Note = nuovoForm.Note != null ? nuovoForm.Note : ""; else miovariabile.Note = "";
-                            if (RiportaValoriPadre == true) miovariabile.Livello = (miovariabile.Livello = nuovoForm.Livello <= 0 ? 0 : nuovoForm.Livello); else miovariabile.Livello = 0;// Primo
+                            if (RiportaValoriPadre == true) miovariabile.Livello = nuovoForm.Livello <= 0 ? 0 : nuovoForm.Livello; else miovariabile.Livello = 0;// Primo
                             miovariabile.DescrizioneGrande = nuovoForm.DescrizioneGrande;
                             miovariabile.DescrizionePiccola = nuovoForm.DescrizionePiccola;
                             miovariabile.FKeyMacroCategoria = nuovoForm.FKeyMacroCategoria;
@@ -828,7 +828,7 @@ namespace CheckListBuilder.Classi
                             miovariabile.TipoControllo = nuovoForm.TipoControllo;
                             if (RiportaValoriPadre == true) miovariabile.Stato = nuovoForm.Stato; else miovariabile.Stato = "NON CONTROLLATO";
                             if (RiportaValoriPadre == true) miovariabile.Note = nuovoForm.Note != null ? nuovoForm.Note : ""; else miovariabile.Note = "";
-                            if (RiportaValoriPadre == true) miovariabile.Livello = (miovariabile.Livello = nuovoForm.Livello <= 0 ? 0 : nuovoForm.Livello); else miovariabile.Livello = 0;// Primo
+                            if (RiportaValoriPadre == true) miovariabile.Livello = nuovoForm.Livello <= 0 ? 0 : nuovoForm.Livello; else miovariabile.Livello = 0;// Primo
                             miovariabile.DescrizioneGrande = nuovoForm.DescrizioneGrande;
                             miovariabile.DescrizionePiccola = nuovoForm.DescrizionePiccola;
                             miovariabile.FKeyMacroCategoria = nuovoForm.FKeyMacroCategoria;
@@ -854,7 +854,7 @@ namespace CheckListBuilder.Classi
                             miovariabile.DescrizionePiccola = nuovoForm.DescrizionePiccola;
                             if (RiportaValoriPadre == true) miovariabile.Stato = nuovoForm.Stato; else miovariabile.Stato = "NON CONTROLLATO";
                             if (RiportaValoriPadre == true) miovariabile.Note = nuovoForm.Note != null ? nuovoForm.Note : ""; else miovariabile.Note = "";
-                            if (RiportaValoriPadre == true) miovariabile.Livello = (miovariabile.Livello = nuovoForm.Livello <= 0 ? 0 : nuovoForm.Livello); else miovariabile.Livello = 0;// Primo
+                            if (RiportaValoriPadre == true) miovariabile.Livello = nuovoForm.Livello <= 0 ? 0 : nuovoForm.Livello; else miovariabile.Livello = 0;// Primo
                             miovariabile.FKeyMacroCategoria = nuovoForm.FKeyMacroCategoria;
                             miovariabile.Sequenza = nuovoForm.Sequenza;
                             miovariabile.Obbligatorio = nuovoForm.Obbligatorio;
@@ -878,7 +878,7 @@ namespace CheckListBuilder.Classi
                             miovariabile.DescrizionePiccola = nuovoForm.DescrizionePiccola;
                             if (RiportaValoriPadre == true) miovariabile.Stato = nuovoForm.Stato; else miovariabile.Stato = "NON CONTROLLATO";
                             if (RiportaValoriPadre == true) miovariabile.Note = nuovoForm.Note != null ? nuovoForm.Note : ""; else miovariabile.Note = "";
-                            if (RiportaValoriPadre == true) miovariabile.Livello = (miovariabile.Livello = nuovoForm.Livello <= 0 ? 0 : nuovoForm.Livello); else miovariabile.Livello = 0;// Primo
+                            if (RiportaValoriPadre == true) miovariabile.Livello = nuovoForm.Livello <= 0 ? 0 : nuovoForm.Livello; else miovariabile.Livello = 0;// Primo
                             miovariabile.FKeyMacroCategoria = nuovoForm.FKeyMacroCategoria;
                             miovariabile.Sequenza = nuovoForm.Sequenza;
                             miovariabile.Obbligatorio = nuovoForm.Obbligatorio;
@@ -901,7 +901,7 @@ namespace CheckListBuilder.Classi
                             miovariabile.DescrizionePiccola = nuovoForm.DescrizionePiccola;
                             if (RiportaValoriPadre == true) miovariabile.Stato = nuovoForm.Stato; else miovariabile.Stato = "NON CONTROLLATO";
                             if (RiportaValoriPadre == true) miovariabile.Note = nuovoForm.Note != null ? nuovoForm.Note : ""; else miovariabile.Note = "";
-                            if (RiportaValoriPadre == true) miovariabile.Livello = (miovariabile.Livello = nuovoForm.Livello <= 0 ? 0 : nuovoForm.Livello); else miovariabile.Livello = 0;// Primo
+                            if (RiportaValoriPadre == true) miovariabile.Livello = nuovoForm.Livello <= 0 ? 0 : nuovoForm.Livello; else miovariabile.Livello = 0;// Primo
                             miovariabile.FKeyMacroCategoria = nuovoForm.FKeyMacroCategoria;
                             miovariabile.Sequenza = nuovoForm.Sequenza;
                             miovariabile.Obbligatorio = nuovoForm.Obbligatorio;
@@ -924,7 +924,7 @@ namespace CheckListBuilder.Classi
                             miovariabile.DescrizionePiccola = nuovoForm.DescrizionePiccola;
                             if (RiportaValoriPadre == true) miovariabile.Stato = nuovoForm.Stato; else miovariabile.Stato = "NON CONTROLLATO";
                             if (RiportaValoriPadre == true) miovariabile.Note = nuovoForm.Note != null ? nuovoForm.Note : ""; else miovariabile.Note = "";
-                            if (RiportaValoriPadre == true) miovariabile.Livello = (miovariabile.Livello = nuovoForm.Livello <= 0 ? 0 : nuovoForm.Livello); else miovariabile.Livello = 0;// Primo
+                            if (RiportaValoriPadre == true) miovariabile.Livello = nuovoForm.Livello <= 0 ? 0 : nuovoForm.Livello; else miovariabile.Livello = 0;// Primo
                             miovariabile.FKeyMacroCategoria = nuovoForm.FKeyMacroCategoria;
                             miovariabile.Sequenza = nuovoForm.Sequenza;
                             miovariabile.Obbligatorio = nuovoForm.Obbligatorio;
@@ -949,7 +949,7 @@ namespace CheckListBuilder.Classi
                             if (RiportaValoriPadre == true) miovariabile.Stato = nuovoForm.Stato; else miovariabile.Stato = "NON CONTROLLATO";
                             if (RiportaValoriPadre == true) miovariabile.Note = nuovoForm.Note != null ? nuovoForm.Note : ""; else miovariabile.Note = "";
                             if (RiportaValoriPadre == true) miovariabile.ValoreCombo = nuovoForm.ValoreCombo != null ? nuovoForm.ValoreCombo : ""; else miovariabile.ValoreCombo = "";
-                            if (RiportaValoriPadre == true) miovariabile.Livello = (miovariabile.Livello = nuovoForm.Livello <= 0 ? 0 : nuovoForm.Livello); else miovariabile.Livello = 0;// Primo
+                            if (RiportaValoriPadre == true) miovariabile.Livello = nuovoForm.Livello <= 0 ? 0 : nuovoForm.Livello; else miovariabile.Livello = 0;// Primo
                             miovariabile.FKeyMacroCategoria = nuovoForm.FKeyMacroCategoria;
                             miovariabile.Sequenza = nuovoForm.Sequenza;
                             miovariabile.RecordCombo = nuovoForm.RecordCombo;
@@ -1021,7 +1021,7 @@ namespace CheckListBuilder.Classi
                             miovariabile.TipoControllo = nuovoForm.TipoControllo;
                             if (RiportaValoriPadre == true) miovariabile.Stato = nuovoForm.Stato; else miovariabile.Stato = "NON CONTROLLATO";
                             if (RiportaValoriPadre == true) miovariabile.Note = nuovoForm.Note != null ? nuovoForm.Note : ""; else miovariabile.Note = "";
-                            if (RiportaValoriPadre == true) miovariabile.Livello = (miovariabile.Livello = nuovoForm.Livello <= 0 ? 0 : nuovoForm.Livello); else miovariabile.Livello = 0;// Primo
+                            if (RiportaValoriPadre == true) miovariabile.Livello = nuovoForm.Livello <= 0 ? 0 : nuovoForm.Livello; else miovariabile.Livello = 0;// Primo
                             miovariabile.DescrizioneGrande = nuovoForm.DescrizioneGrande;
                             miovariabile.DescrizionePiccola = nuovoForm.DescrizionePiccola;
                             miovariabile.FKeyMacroCategoria = nuovoForm.FKeyMacroCategoria;
