@@ -64,8 +64,7 @@ namespace CheckListBuilder.Classi
             {
                 // Each row gets a new GUID even if the template already had one, so rows from two
                 // checklists built from the same template never share an IDRiga.
-                Guid guid = Guid.NewGuid();
-                item.IDRiga = guid.ToString();
+                item.IDRiga = Guid.NewGuid().ToString();
                 // Rows point to the new document ID set above, so this line must stay after the
                 // assignment to ID_Documento.
                 item.FKeyCheckList = cklDataset.ID_Documento;
@@ -74,10 +73,9 @@ namespace CheckListBuilder.Classi
 
                 if (item.SubForm != null)
                 {
-                    Guid guid1 = Guid.NewGuid();
                     // A subform gets a GUID rather than a timestamp ID, so nested documents
                     // created in the same second still get distinct IDs.
-                    item.SubForm.ID_Documento = guid1.ToString();
+                    item.SubForm.ID_Documento = Guid.NewGuid().ToString();
                     item.SubForm.FKeyDipendente = IDUtente;
                     // The subform takes the parent's date, not DateTime.Today again, so the whole
                     // tree carries one date even when the call runs past midnight.
@@ -85,16 +83,14 @@ namespace CheckListBuilder.Classi
 
                     foreach (RecordDettaglioClass item1 in item.SubForm.CheckListDetails)
                     {
-                        Guid guid2 = Guid.NewGuid();
-                        item1.IDRiga = guid2.ToString();
+                        item1.IDRiga = Guid.NewGuid().ToString();
                         // Subform rows are linked to their subform's document ID, not to the
                         // top-level checklist.
                         item1.FKeyCheckList = item.SubForm.ID_Documento;
 
                         if (item1.SubForm != null)
                         {
-                            Guid guid3 = Guid.NewGuid();
-                            item1.SubForm.ID_Documento = guid3.ToString();
+                            item1.SubForm.ID_Documento = Guid.NewGuid().ToString();
                             item1.SubForm.FKeyDipendente = IDUtente;
                             // The second nesting level also copies the top-level date, keeping one
                             // date across all three levels.
@@ -102,8 +98,7 @@ namespace CheckListBuilder.Classi
 
                             foreach (RecordDettaglioClass item2 in item1.SubForm.CheckListDetails)
                             {
-                                Guid guid4 = Guid.NewGuid();
-                                item2.IDRiga = guid4.ToString();
+                                item2.IDRiga = Guid.NewGuid().ToString();
                                 item2.FKeyCheckList = item1.SubForm.ID_Documento;
                             }
                         }
@@ -528,8 +523,7 @@ namespace CheckListBuilder.Classi
                                         // assigned again through the SubForm property, so both
                                         // refer to the same object. Edits inside the subform
                                         // change the row's SubForm directly.
-                                        CheckListDataset subform = cklDataset.CheckListDetails[i].SubForm;
-                                        SubFormLayoutClass miovariabile = new SubFormLayoutClass(rlContent.Context, rlContent.ChildCount + 1, subform);
+                                        SubFormLayoutClass miovariabile = new SubFormLayoutClass(rlContent.Context, rlContent.ChildCount + 1, cklDataset.CheckListDetails[i].SubForm);
                                         miovariabile.NomeControllo = cklDataset.CheckListDetails[i].NomeControllo;
                                         miovariabile.Tag = miovariabile.NomeControllo;
                                         miovariabile.Id = rlContent.ChildCount + 1;
@@ -612,11 +606,10 @@ namespace CheckListBuilder.Classi
                 }
 
                 RecordDettaglioClass nuovoForm = new RecordDettaglioClass();
-                Guid guid = Guid.NewGuid();
                 // A new GUID is used as NomeControllo, so the copy gets its own view tag and
                 // lookups by tag do not hit the original.
                 nuovoForm.NomeControllo = Guid.NewGuid().ToString();
-                nuovoForm.IDRiga = guid.ToString();
+                nuovoForm.IDRiga = Guid.NewGuid().ToString();
                 nuovoForm.FKeyCheckList = FormBase.FKeyCheckList;
                 nuovoForm.TipoControllo = FormBase.TipoControllo;
                 nuovoForm.Stato = FormBase.Stato;
@@ -714,8 +707,7 @@ namespace CheckListBuilder.Classi
                             // and date come from the parent checklist, and only the description
                             // comes from the source subform.
                             CheckListDataset SubForm = new CheckListDataset();
-                            Guid guidSUB = Guid.NewGuid();
-                            SubForm.ID_Documento = guidSUB.ToString();
+                            SubForm.ID_Documento = Guid.NewGuid().ToString();
                             SubForm.DescrizioneCheckList = FormBase.SubForm.DescrizioneCheckList;
                             SubForm.FKeyDipendente = cklDataset.FKeyDipendente;
                             SubForm.TipoCheckList = cklDataset.TipoCheckList;
@@ -726,12 +718,11 @@ namespace CheckListBuilder.Classi
                             foreach (RecordDettaglioClass row in FormBase.SubForm.CheckListDetails)
                             {
                                 RecordDettaglioClass nuovoForm2 = new RecordDettaglioClass();
-                                Guid guid1 = Guid.NewGuid();
                                 // Inner rows get new names and IDs and are linked to the new
                                 // subform ID. Conditions, AttesaRisposta and associations are
                                 // dropped, as for the outer copy.
                                 nuovoForm2.NomeControllo = Guid.NewGuid().ToString();
-                                nuovoForm2.IDRiga = guid1.ToString();
+                                nuovoForm2.IDRiga = Guid.NewGuid().ToString();
                                 nuovoForm2.FKeyCheckList = SubForm.ID_Documento;
                                 nuovoForm2.TipoControllo = row.TipoControllo;
                                 nuovoForm2.DescrizioneGrande = row.DescrizioneGrande != null ? row.DescrizioneGrande : "";
@@ -1103,9 +1094,8 @@ namespace CheckListBuilder.Classi
             }
 
             RecordDettaglioClass nuovoForm = new RecordDettaglioClass();
-            Guid guid = Guid.NewGuid();
             nuovoForm.NomeControllo = Guid.NewGuid().ToString();
-            nuovoForm.IDRiga = guid.ToString();
+            nuovoForm.IDRiga = Guid.NewGuid().ToString();
             nuovoForm.FKeyCheckList = FormBase.FKeyCheckList;
             nuovoForm.TipoControllo = FormBase.TipoControllo;
             nuovoForm.Stato = FormBase.Stato;
@@ -1179,13 +1169,11 @@ namespace CheckListBuilder.Classi
             LinearLayout rlContent = null;
             if (act is MainActivity)
             {
-                MainActivity form1 = (MainActivity)act;
-                rlContent = form1.FindViewById<LinearLayout>(Resource.Id.rlHost);
+                rlContent = act.FindViewById<LinearLayout>(Resource.Id.rlHost);
             }
             if (act is SubFormActivity)
             {
-                SubFormActivity form2 = (SubFormActivity)act;
-                rlContent = form2.FindViewById<LinearLayout>(Resource.Id.rlHostSubForm);
+                rlContent = act.FindViewById<LinearLayout>(Resource.Id.rlHostSubForm);
             }
 
             //PER CICLARE RECORD
@@ -1532,7 +1520,6 @@ namespace CheckListBuilder.Classi
         static public bool CheckObbligatori(CheckListDataset cklDataset)
         {
             int cnt = cklDataset.CheckListDetails.Where(x => (x.ErroreObbligatorio == true) && (x.Visibilità == true)).Count();
-            List<RecordDettaglioClass> lis = cklDataset.CheckListDetails.Where(x => (x.ErroreObbligatorio == true) && (x.Visibilità == true)).ToList();
 
             if (cnt > 0)
             {
@@ -1580,13 +1567,12 @@ namespace CheckListBuilder.Classi
         /// Applies each view's condition to its visibility, and for photo and signature also to
         /// Enabled. It mirrors the result into the matching record's Visibilità or Abilitazione.
         /// Views are handled in layout order, and each condition is evaluated by the parser against
-        /// the current views in LinLayout. A null layout does nothing.
+        /// the current views in rlContent. A null layout does nothing.
         /// </summary>
-        static public void SettaStatoComponentiPerCondizioni(CheckListDataset cklDataset, Activity act, LinearLayout LinLayout)
+        static public void SettaStatoComponentiPerCondizioni(CheckListDataset cklDataset, Activity act, LinearLayout rlContent)
         {
 
             #region Ciclo righe visualizzate per settare visibilità e abilitazione
-            LinearLayout rlContent = LinLayout;
             if (rlContent != null)
             {
                 for (int i = 0; i < rlContent.ChildCount; i++)
