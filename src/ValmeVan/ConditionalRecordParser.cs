@@ -435,8 +435,7 @@ namespace ValmeVan {
 				// The logical operator is recorded before the comparison, so operatoriLogici has
 				// one entry per rule, and a rule whose pair the switch below has no case for
 				// appends false.
-				OperatoriLogici opl = c.OperatoreLogico;
-				operatoriLogici.Add(opl);
+				operatoriLogici.Add(c.OperatoreLogico);
 
 
 				// comparison
@@ -1055,8 +1054,6 @@ namespace ValmeVan {
 
 			// risolve la condizione finale
 
-			risultato = false;
-
 			// DataTable.Compute evaluates the joined text as an ADO.NET expression. For example,
 			// "true AND false OR true" yields true because AND binds tighter than OR. AND_ALSO and
 			// OR_ELSE give the same text as AND_ and OR_, so every term is always evaluated and
@@ -1104,173 +1101,147 @@ namespace ValmeVan {
 					// The control kind is matched by exact, case-sensitive string. An unlisted
 					// TipoControllo leaves the value null, so it falls back to the type default.
 					if(el.TipoControllo == "MULTI_SELECT") {
-						CheckListBuilder.Classi.RecordDettaglioClass multiselect = el;
-
 						switch(c.P1) {
 							case Proprietà.VALORE:
-								ValAss1Full = multiselect.ValoreCombo;
+								ValAss1Full = el.ValoreCombo;
 								break;
 							case Proprietà.STATO:
-								ValAss1Full = multiselect.Stato;
+								ValAss1Full = el.Stato;
 								break;
 							default:
 								break;
 						}
 					}
 					if(el.TipoControllo == "NUM_CONTROL") {
-						CheckListBuilder.Classi.RecordDettaglioClass num = el;
-
 						switch(c.P1) {
 							case Proprietà.NOTE:
-								ValAss1Full = num.Note;
+								ValAss1Full = el.Note;
 								break;
 							case Proprietà.STATO:
-								ValAss1Full = num.Stato;
+								ValAss1Full = el.Stato;
 								break;
 							default:
 								break;
 						}
 					}
 					if(el.TipoControllo == "LABEL") {
-						CheckListBuilder.Classi.RecordDettaglioClass label = el;
-
 						switch(c.P1) {
 							case Proprietà.NOTE:
-								ValAss1Full = label.DescrizioneGrande;
+								ValAss1Full = el.DescrizioneGrande;
 								break;
 							case Proprietà.STATO:
-								ValAss1Full = label.Stato;
+								ValAss1Full = el.Stato;
 								break;
 							default:
 								break;
 						}
 					}
 					if(el.TipoControllo == "SI_NO") {
-						CheckListBuilder.Classi.RecordDettaglioClass sino = el;
-
 						switch(c.P1) {
 							case Proprietà.NOTE:
-								ValAss1Full = sino.Note;
+								ValAss1Full = el.Note;
 								break;
 							case Proprietà.STATO:
-								ValAss1Full = sino.Stato;
+								ValAss1Full = el.Stato;
 								break;
 							default:
 								break;
 						}
 					}
 					if(el.TipoControllo == "TEXT_CONTROL") {
-						CheckListBuilder.Classi.RecordDettaglioClass text = el;
-
 						switch(c.P1) {
 							case Proprietà.NOTE:
-								ValAss1Full = text.Note;
+								ValAss1Full = el.Note;
 								break;
 							case Proprietà.STATO:
-								ValAss1Full = text.Stato;
+								ValAss1Full = el.Stato;
 								break;
 							default:
 								break;
 						}
 					}
 					if(el.TipoControllo == "DATA_CONTROL") {
-						CheckListBuilder.Classi.RecordDettaglioClass data = el;
-
 						switch(c.P1) {
 							case Proprietà.NOTE:
-								ValAss1Full = data.Note;
+								ValAss1Full = el.Note;
 								break;
 							case Proprietà.STATO:
-								ValAss1Full = data.Stato;
+								ValAss1Full = el.Stato;
 								break;
 							default:
 								break;
 						}
 					}
 					if(el.TipoControllo == "YES_NO") {
-						CheckListBuilder.Classi.RecordDettaglioClass yn = el;
-
 						switch(c.P1) {
 							case Proprietà.NOTE:
-								ValAss1Full = yn.Note;
+								ValAss1Full = el.Note;
 								break;
 							case Proprietà.STATO:
-								ValAss1Full = yn.Stato;
+								ValAss1Full = el.Stato;
 								break;
 							default:
 								break;
 						}
 					}
 					if(el.TipoControllo == "YES_NO_LEVEL") {
-						CheckListBuilder.Classi.RecordDettaglioClass ynl = el;
-
 						switch(c.P1) {
 							case Proprietà.STATO:
-								ValAss1Full = ynl.Stato;
+								ValAss1Full = el.Stato;
 								break;
 							case Proprietà.LIVELLO:
-								ValAss1Full = ynl.Livello;
+								ValAss1Full = el.Livello;
 								break;
 							default:
 								break;
 						}
 					}
 					if(el.TipoControllo == "COMBO") {
-						CheckListBuilder.Classi.RecordDettaglioClass combo = el;
-
 						switch(c.P1) {
 							case Proprietà.VALORE:
-								ValAss1Full = combo.ValoreCombo;
+								ValAss1Full = el.ValoreCombo;
 								break;
 							case Proprietà.STATO:
-								ValAss1Full = combo.Stato;
+								ValAss1Full = el.Stato;
 								break;
 							default:
 								break;
 						}
 					}
 					if(el.TipoControllo == "FOTO") {
-						CheckListBuilder.Classi.RecordDettaglioClass foto = el;
-
 						switch(c.P1) {
 							case Proprietà.STATO:
-								ValAss1Full = foto.Stato;
+								ValAss1Full = el.Stato;
 								break;
 							default:
 								break;
 						}
 					}
 					if(el.TipoControllo == "BARCODE") {
-						CheckListBuilder.Classi.RecordDettaglioClass codice = el;
-
 						switch(c.P1) {
 							case Proprietà.NOTE:
-								ValAss1Full = codice.Note;
+								ValAss1Full = el.Note;
 								break;
 							case Proprietà.STATO:
-								ValAss1Full = codice.Stato;
+								ValAss1Full = el.Stato;
 								break;
 							default:
 								break;
 						}
 					}
 					if(el.TipoControllo == "FIRMA") {
-						CheckListBuilder.Classi.RecordDettaglioClass firma = el;
-
 						switch(c.P1) {
 							case Proprietà.STATO:
-								ValAss1Full = firma.Stato;
+								ValAss1Full = el.Stato;
 								break;
 							default:
 								break;
 						}
 					}
 					if(el.TipoControllo == "SUB_FORM") {
-						CheckListBuilder.Classi.RecordDettaglioClass subform = el;
-
 						switch(c.P1) {
 							case Proprietà.STATO:
-								ValAss1Full = subform.Stato;
+								ValAss1Full = el.Stato;
 								break;
 							default:
 								break;
@@ -1294,173 +1265,147 @@ namespace ValmeVan {
 					CheckListBuilder.Classi.RecordDettaglioClass el = ckl.CheckListDetails.Find(r => r.NomeControllo == Nomecomponente);
 					if(el == null || !el.Visibilità) { return false; }
 					if(el.TipoControllo == "MULTI_SELECT") {
-						CheckListBuilder.Classi.RecordDettaglioClass multiselect = el;
-
 						switch(c.P2) {
 							case Proprietà.VALORE:
-								ValAss2Full = multiselect.ValoreCombo;
+								ValAss2Full = el.ValoreCombo;
 								break;
 							case Proprietà.STATO:
-								ValAss2Full = multiselect.Stato;
+								ValAss2Full = el.Stato;
 								break;
 							default:
 								break;
 						}
 					}
 					if(el.TipoControllo == "NUM_CONTROL") {
-						CheckListBuilder.Classi.RecordDettaglioClass num = el;
-
 						switch(c.P2) {
 							case Proprietà.NOTE:
-								ValAss2Full = num.Note;
+								ValAss2Full = el.Note;
 								break;
 							case Proprietà.STATO:
-								ValAss2Full = num.Stato;
+								ValAss2Full = el.Stato;
 								break;
 							default:
 								break;
 						}
 					}
 					if(el.TipoControllo == "LABEL") {
-						CheckListBuilder.Classi.RecordDettaglioClass label = el;
-
 						switch(c.P2) {
 							case Proprietà.NOTE:
-								ValAss2Full = label.DescrizioneGrande;
+								ValAss2Full = el.DescrizioneGrande;
 								break;
 							case Proprietà.STATO:
-								ValAss2Full = label.Stato;
+								ValAss2Full = el.Stato;
 								break;
 							default:
 								break;
 						}
 					}
 					if(el.TipoControllo == "SI_NO") {
-						CheckListBuilder.Classi.RecordDettaglioClass sino = el;
-
 						switch(c.P2) {
 							case Proprietà.NOTE:
-								ValAss2Full = sino.Note;
+								ValAss2Full = el.Note;
 								break;
 							case Proprietà.STATO:
-								ValAss2Full = sino.Stato;
+								ValAss2Full = el.Stato;
 								break;
 							default:
 								break;
 						}
 					}
 					if(el.TipoControllo == "TEXT_CONTROL") {
-						CheckListBuilder.Classi.RecordDettaglioClass text = el;
-
 						switch(c.P2) {
 							case Proprietà.NOTE:
-								ValAss2Full = text.Note;
+								ValAss2Full = el.Note;
 								break;
 							case Proprietà.STATO:
-								ValAss2Full = text.Stato;
+								ValAss2Full = el.Stato;
 								break;
 							default:
 								break;
 						}
 					}
 					if(el.TipoControllo == "DATA_CONTROL") {
-						CheckListBuilder.Classi.RecordDettaglioClass data = el;
-
 						switch(c.P2) {
 							case Proprietà.NOTE:
-								ValAss2Full = data.Note;
+								ValAss2Full = el.Note;
 								break;
 							case Proprietà.STATO:
-								ValAss2Full = data.Stato;
+								ValAss2Full = el.Stato;
 								break;
 							default:
 								break;
 						}
 					}
 					if(el.TipoControllo == "YES_NO") {
-						CheckListBuilder.Classi.RecordDettaglioClass yn = el;
-
 						switch(c.P2) {
 							case Proprietà.NOTE:
-								ValAss2Full = yn.Note;
+								ValAss2Full = el.Note;
 								break;
 							case Proprietà.STATO:
-								ValAss2Full = yn.Stato;
+								ValAss2Full = el.Stato;
 								break;
 							default:
 								break;
 						}
 					}
 					if(el.TipoControllo == "YES_NO_LEVEL") {
-						CheckListBuilder.Classi.RecordDettaglioClass ynl = el;
-
 						switch(c.P2) {
 							case Proprietà.STATO:
-								ValAss2Full = ynl.Stato;
+								ValAss2Full = el.Stato;
 								break;
 							case Proprietà.LIVELLO:
-								ValAss2Full = ynl.Livello;
+								ValAss2Full = el.Livello;
 								break;
 							default:
 								break;
 						}
 					}
 					if(el.TipoControllo == "COMBO") {
-						CheckListBuilder.Classi.RecordDettaglioClass combo = el;
-
 						switch(c.P2) {
 							case Proprietà.VALORE:
-								ValAss2Full = combo.ValoreCombo;
+								ValAss2Full = el.ValoreCombo;
 								break;
 							case Proprietà.STATO:
-								ValAss2Full = combo.Stato;
+								ValAss2Full = el.Stato;
 								break;
 							default:
 								break;
 						}
 					}
 					if(el.TipoControllo == "FOTO") {
-						CheckListBuilder.Classi.RecordDettaglioClass foto = el;
-
 						switch(c.P2) {
 							case Proprietà.STATO:
-								ValAss2Full = foto.Stato;
+								ValAss2Full = el.Stato;
 								break;
 							default:
 								break;
 						}
 					}
 					if(el.TipoControllo == "BARCODE") {
-						CheckListBuilder.Classi.RecordDettaglioClass codice = el;
-
 						switch(c.P2) {
 							case Proprietà.NOTE:
-								ValAss2Full = codice.Note;
+								ValAss2Full = el.Note;
 								break;
 							case Proprietà.STATO:
-								ValAss2Full = codice.Stato;
+								ValAss2Full = el.Stato;
 								break;
 							default:
 								break;
 						}
 					}
 					if(el.TipoControllo == "FIRMA") {
-						CheckListBuilder.Classi.RecordDettaglioClass firma = el;
-
 						switch(c.P2) {
 							case Proprietà.STATO:
-								ValAss2Full = firma.Stato;
+								ValAss2Full = el.Stato;
 								break;
 							default:
 								break;
 						}
 					}
 					if(el.TipoControllo == "SUB_FORM") {
-						CheckListBuilder.Classi.RecordDettaglioClass subform = el;
-
 						switch(c.P2) {
 							case Proprietà.STATO:
-								ValAss2Full = subform.Stato;
+								ValAss2Full = el.Stato;
 								break;
 							default:
 								break;
@@ -1470,8 +1415,7 @@ namespace ValmeVan {
 
 				// This keeps one operator per rule; a rule with no comparison case below appends
 				// false.
-				OperatoriLogici opl = c.OperatoreLogico;
-				operatoriLogici.Add(opl);
+				operatoriLogici.Add(c.OperatoreLogico);
 
 
 				// comparison
@@ -2058,8 +2002,6 @@ namespace ValmeVan {
 			if(condizioneFinale == "true") { return true; }
 
 			// risolve la condizione finale
-
-			risultato = false;
 
 			// This resolves the joined text with ADO.NET expression precedence, where AND binds
 			// before OR. For example, "false OR true AND true" gives true.
